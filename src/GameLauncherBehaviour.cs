@@ -62,7 +62,7 @@ public class GameLauncherBehaviour : MonoBehaviour {
     }
 	
 	void Add(){
-        System.Diagnostics.Process.Start(gamesDirectory);
+        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(gamesDirectory) { UseShellExecute = true });
 	}
 	
 	void Play(){
