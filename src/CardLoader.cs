@@ -41,6 +41,7 @@ public class CardLoader : MonoBehaviour
         // 200×300 card.
         Texture2D texture = TextureFactory.CreateTexture(card.FaceImage.Bytes);
         GameObject cardObject = SetupCard(card, texture.width, texture.height);
+        Destroy(texture);
         Instantiate(cardObject, transform.position, transform.rotation, parent.transform);
     }
 

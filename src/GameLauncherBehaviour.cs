@@ -34,6 +34,7 @@ public class GameLauncherBehaviour : MonoBehaviour {
 	}
 
 	private void UpdateGameList() {
+        string selected = GamesDropdown.captionText.text;
 		GamesDropdown.ClearOptions();
         string[] directories = Directory.GetDirectories(gamesDirectory);
         foreach(var directory in directories) {
@@ -42,6 +43,7 @@ public class GameLauncherBehaviour : MonoBehaviour {
             m_Messages.Add(m_NewData);
         }
         GamesDropdown.options = m_Messages;
+        GamesDropdown.value = Math.Max(0, m_Messages.FindIndex(o => o.text == selected));
 	}
 
     private void CopyMemoryGameToFolder(String gamePath) {
@@ -57,7 +59,9 @@ public class GameLauncherBehaviour : MonoBehaviour {
         if(!File.Exists(Path.Combine(gamePath, card + ".png"))) {
             Directory.CreateDirectory(gamePath);
             File.Copy(Path.Combine(Application.streamingAssetsPath, "Sprites", card + ".png"), Path.Combine(gamePath, card + ".png"));
-            File.Copy(Path.Combine(Application.streamingAssetsPath, "Sprites", card + ".png"), Path.Combine(gamePath, card + "2.png"));
+            if(!File.Exists(Path.Combine(gamePath, card + "2.png"))) {
+                File.Copy(Path.Combine(Application.streamingAssetsPath, "Sprites", card + ".png"), Path.Combine(gamePath, card + "2.png"));
+            }
         }
     }
 	

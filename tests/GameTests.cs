@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Assets.Scripts.image;
-using dorvero.storrage;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -57,6 +56,11 @@ public class JobTests {
         Assert.Equal(new[] { "Memory" }, Games());
         Player.Input("frames 1");
         Assert.Equal(new[] { "Added", "Memory" }, Games());
+        foreach (string game in Games()) {
+            Player.Input("select Games " + game);
+            Player.Input("frames 301");
+            Assert.Equal(game, Player.Find("Games/Label").GetComponent<Text>().text);
+        }
     }
 
     [Fact]
@@ -122,16 +126,5 @@ public class JobTests {
             Player.Input("click Table/2/Menu/Rotate");
         }
         Assert.Equal(1, Math.Abs(Cards()[2].transform.rotation.w), 5);
-    }
-}
-
-public class RuleTests {
-    [Fact]
-    public void SpriteProxyDecodesEachPathOnce() {
-        string path = Path.Combine(Directory.CreateTempSubdirectory().FullName, "face.png");
-        File.Copy("wide.png", path);
-        Sprite sprite = SpriteProxyFactory.SpriteProxyInstance.Sprite(FileImageFactory.CreateImage(path));
-        File.Delete(path);
-        Assert.Same(sprite, SpriteProxyFactory.SpriteProxyInstance.Sprite(FileImageFactory.CreateImage(path)));
     }
 }

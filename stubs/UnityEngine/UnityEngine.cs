@@ -36,6 +36,8 @@ namespace UnityEngine {
             return copy;
         }
 
+        public static void Destroy(Object obj) {}
+
         private static GameObject Copy(GameObject original, Dictionary<object, object> copies) {
             GameObject copy = new GameObject(original.name);
             copy.SetActive(original.activeSelf);
@@ -238,7 +240,7 @@ namespace UnityEngine.UI {
         // Holds the very list that it is given, not a copy.
         public List<OptionData> options { get { return list; } set { list = value; Show(); } }
         public int value { get { return index; } set { index = value; Show(); } }
-        public void ClearOptions() { list.Clear(); }
+        public void ClearOptions() { list.Clear(); value = 0; }
         private void Show() { captionText.text = index < list.Count ? list[index].text : ""; }
 
         public class OptionData { public string text; }
