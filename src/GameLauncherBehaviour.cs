@@ -17,7 +17,7 @@ public class GameLauncherBehaviour : MonoBehaviour {
 	public Button PlayButton;
 	
 	private Dropdown.OptionData m_NewData;
-    private List<Dropdown.OptionData> m_Messages = new List<Dropdown.OptionData>();
+    private List<Dropdown.OptionData> m_Options = new List<Dropdown.OptionData>();
     private string gamesDirectory;
     private int updateIntervall = 300;
     private int count;
@@ -40,10 +40,10 @@ public class GameLauncherBehaviour : MonoBehaviour {
         foreach(var directory in directories) {
             m_NewData = new Dropdown.OptionData();
             m_NewData.text = Path.GetFileName(directory);
-            m_Messages.Add(m_NewData);
+            m_Options.Add(m_NewData);
         }
-        GamesDropdown.options = m_Messages;
-        GamesDropdown.value = Math.Max(0, m_Messages.FindIndex(o => o.text == selected));
+        GamesDropdown.options = m_Options;
+        GamesDropdown.value = Math.Max(0, m_Options.FindIndex(o => o.text == selected));
 	}
 
     private void CopyMemoryGameToFolder(String gamePath) {
